@@ -149,7 +149,7 @@ public class GameController_CS : MonoBehaviour
 		for( int i= 0; i < lvlData.planets.Count; i ++ )
 		{
 			lvlData.planets[i].gameObject.name = "Planet";
-			lvlData.planets[i].parent = gameContainer.transform;
+			lvlData.planets[i].transform.parent = gameContainer.transform;
 			Planet_CS aPlanet_ = lvlData.planets[i].GetComponent<Planet_CS>();
 
 			aPlanet_.planetCode = i;

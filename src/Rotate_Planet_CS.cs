@@ -10,11 +10,12 @@ public class Rotate_Planet_CS : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		_cacheTransform = transform;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-	
+		// planetRotation is in degrees per second.
+		_cacheTransform.Rotate(planetRotation * Time.deltaTime);
 	}
 }

@@ -1,0 +1,64 @@
+// Stand-in for the ad network behind Ads_CS (no ad service here): one instance for the whole run,
+// a banner that can be hidden, and an interstitial that loads at once, opens when shown and is
+// closed by the user on the next frame.
+using UnityEngine;
+
+public class Ads_CS {
+	static Ads_CS instance;
+	public static bool IsInterstisialsAdReady;
+
+	bool bannerActive = true;
+	GuiController_CS listener;
+
+	public static Ads_CS Instance {
+		get {
+			if (instance == null) {
+				instance = new Ads_CS();
+			}
+			return instance;
+		}
+	}
+
+	public void HideAds() {
+		bannerActive = false;
+	}
+
+	public void DeHideAds() {
+		bannerActive = true;
+	}
+
+	public bool IsAdsActive() {
+		return bannerActive;
+	}
+
+	public void InitialSet(GuiController_CS guiRec) {
+		listener = guiRec;
+		ReloadInterstitial();
+	}
+
+	public void ReloadInterstitial() {
+		if (listener != null) {
+			listener.OnInterstisialsLoaded();
+		}
+	}
+
+	public void ShowInterstitial() {
+		if (listener == null) {
+			return;
+		}
+		Debug.Log("Ads: interstitial open");
+		listener.OnInterstisialsOpen();
+		EngineHost.NextFrame(() => {
+			Debug.Log("Ads: interstitial closed");
+			if (listener != null) {
+				listener.OnInterstisialsClosed();
+			}
+		});
+	}
+
+	public void RemoveListeners(GuiController_CS guiRec) {
+		if (listener == guiRec) {
+			listener = null;
+		}
+	}
+}
