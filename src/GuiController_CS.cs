@@ -1079,7 +1079,7 @@ public class GuiController_CS : MonoBehaviour {
 	}
 	public void VideoRemoveAdsEnd(bool result){
 		if(result){
-			RemoveAds();
+			RemoveAdsByVideo();
 		}
 			Time.timeScale = 1;
 			isPause = false;

@@ -1,6 +1,6 @@
 // Stand-in for the ad network behind Ads_CS (no ad service here): one instance for the whole run,
-// a banner that can be hidden, and an interstitial that loads at once, opens when shown and is
-// closed by the user on the next frame.
+// a banner that can be hidden, and an interstitial that loads at once, opens on the frame after it
+// is shown and is closed by the user on the frame after that.
 using UnityEngine;
 
 public class Ads_CS {
@@ -46,13 +46,20 @@ public class Ads_CS {
 		if (listener == null) {
 			return;
 		}
-		Debug.Log("Ads: interstitial open");
-		listener.OnInterstisialsOpen();
+		// As on the phone, the ad reports that it opened on a later frame, and the user closes
+		// it on the frame after.
 		EngineHost.NextFrame(() => {
-			Debug.Log("Ads: interstitial closed");
-			if (listener != null) {
-				listener.OnInterstisialsClosed();
+			if (listener == null) {
+				return;
 			}
+			Debug.Log("Ads: interstitial open");
+			listener.OnInterstisialsOpen();
+			EngineHost.NextFrame(() => {
+				Debug.Log("Ads: interstitial closed");
+				if (listener != null) {
+					listener.OnInterstisialsClosed();
+				}
+			});
 		});
 	}
 
