@@ -72,10 +72,6 @@ public static class Commands {
 		case "show":
 			Show();
 			break;
-		case "dbg":
-			foreach (SpaceShip_CS ss in EngineHost.Components<SpaceShip_CS>().Where(x => x.gameObject.activeInHierarchy && x.team == words[1]))
-				Console.WriteLine("dbg " + (Vector2)ss.transform.position + " life " + ss.life + " target " + (ss.targetObj == null ? "-" : ss.targetObj.name + (Vector2)ss.targetObj.transform.position) + " v " + ss.rigidbody2D.velocity + " kin " + ss.rigidbody2D.isKinematic + " def " + ss.defendMode);
-			break;
 		default:
 			Console.WriteLine("Commands: wait S, click Component.Method [arg], tap X Y, drag X1 Y1 X2 Y2, pinch F, key escape, app pause|resume, answer rated|remind|declined, show");
 			break;

@@ -49,7 +49,8 @@ public static class Scenes {
 		GameObject ship = Make("Ship", null, false);
 		SpaceShip_CS spaceShip = ship.AddComponent<SpaceShip_CS>();
 		Rigidbody2D body = ship.AddComponent<Rigidbody2D>();
-		body.drag = 2f;
+		body.drag = 1f;
+		body.mass = 0.5f;
 		ship.AddComponent<CircleCollider2D>().radius = 0.1f;
 		spaceShip.spriteContainer = Make("SpriteContainer", ship.transform).transform;
 		spaceShip.spaceshipSprite = Make<SpriteRenderer>("Sprite", spaceShip.spriteContainer);

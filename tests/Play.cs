@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -34,9 +35,20 @@ public sealed class Play : IDisposable {
 
 	/// <summary>From the splash to a free match, past the tutorial.</summary>
 	public string StartMatch (string team = "Team_1") {
-		return Do("wait 1.5", "click GuiController_CS.ToGameMode", "click GuiController_CS.NextTutorial",
+		OpenGame();
+		Do("wait 0.3", "click GuiController_CS.ToGameMode", "click GuiController_CS.NextTutorial",
 			"click GuiController_CS.NextTutorial", "click GuiController_CS.NextTutorial", "click GuiController_CS.NextTutorial",
-			"wait 2", "click GuiController_CS.Play", "click GuiController_CS.StartWithTeam " + team, "wait 0.5");
+			"wait 2", "click GuiController_CS.Play");
+		return Do("click GuiController_CS.StartWithTeam " + team, "wait 0.5");
+	}
+
+	/// <summary>
+	/// Runs until the Game scene has started. GameController_CS seeds the shared generator from the
+	/// clock at its start; seeding it again here makes the rest of the run the same every time.
+	/// </summary>
+	public void OpenGame () {
+		Do("wait 1.2");
+		UnityEngine.Random.seed = 5;
 	}
 
 	public T Get<T> () {
@@ -45,6 +57,10 @@ public sealed class Play : IDisposable {
 
 	public TeamData_CS Team (string team) {
 		return EngineHost.Components<TeamData_CS>().First(t => t.team == team && t.gameObject.activeInHierarchy);
+	}
+
+	public List<Planet_CS> Planets () {
+		return Get<GameController_CS>().planetsAll;
 	}
 
 	public UILabel Label (string name) {
