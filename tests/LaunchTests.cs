@@ -18,4 +18,17 @@ public class LaunchTests {
 			Assert.True(Soundtrack_CS.Instance.audio.isPlaying);
 		}
 	}
+
+	[Fact]
+	public void MainControllerSetsFortyFramesASecondAndStartsANewGame () {
+		using (Play play = new Play()) {
+			play.Do("wait 0.5");
+			Assert.Equal(60, Application.targetFrameRate);
+			play.OpenGame();
+			Assert.Equal(40, Application.targetFrameRate);
+			GuiController_CS gui = play.Get<GuiController_CS>();
+			play.Do("click MainController_CS.StartNewGame", "wait 0.1");
+			Assert.NotSame(gui, play.Get<GuiController_CS>());
+		}
+	}
 }
