@@ -130,6 +130,12 @@ public static class Commands {
 			Console.WriteLine("  " + label.name + ": " + label.text + color);
 		}
 		Console.WriteLine("buttons: " + string.Join(", ", EngineHost.Components<Transform>().Where(t => t.name.Contains("Button") && t.gameObject.activeInHierarchy).Select(t => t.name)));
+		foreach (UI2DSprite sprite in EngineHost.Components<UI2DSprite>().Where(sp => sp.gameObject.activeInHierarchy && (sp.sprite2D != null || sp.color != Color.white))) {
+			Console.WriteLine("  " + sprite.name + ": " + (sprite.sprite2D != null ? sprite.sprite2D.name + " " : "") + sprite.color);
+		}
+		foreach (UICenterOnChild list in EngineHost.Components<UICenterOnChild>().Where(l => l.gameObject.activeInHierarchy && l.centeredObject != null)) {
+			Console.WriteLine("  " + list.name + " centred on " + list.centeredObject.name);
+		}
 		Camera camera = EngineHost.Components<Camera>().FirstOrDefault();
 		GameController_CS gameController = EngineHost.Components<GameController_CS>().FirstOrDefault();
 		if (gameController != null && gameController.planetsAll.Count > 0) {

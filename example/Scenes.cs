@@ -196,7 +196,7 @@ public static class Scenes {
 			item.team = teams[i];
 			item.time = times[i];
 			item.targetTeam = objectives[i] == "DESTROY" ? "Team_5" : null;
-			item.lightyear = objectives[i] == "ROUTE" ? 40f : 0f;
+			item.lightyear = objectives[i] == "ROUTE" ? 0.02f : 0f;
 			item.objectiveDescription = objectives[i] + (item.targetTeam != null ? " " + item.targetTeam : "")
 				+ (item.time > 0 ? " in " + item.time + " min" : "") + (item.lightyear > 0 ? " " + item.lightyear + " ly" : "");
 			item.winMessage = objectives[i] + " COMPLETED";
