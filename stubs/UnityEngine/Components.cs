@@ -216,8 +216,8 @@ namespace UnityEngine
 		/// <summary>Every active circle collider whose circle meets the given circle.</summary>
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
 		{
-			return EngineHost.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<CircleCollider2D>())
-				.Where(c => ((Vector2)c.transform.position - point).magnitude <= radius + c.radius).ToArray<Collider2D>();
+			return EngineHost.components.OfType<CircleCollider2D>()
+				.Where(c => ((Vector2)c.transform.position - point).magnitude <= radius + c.radius && c.gameObject.activeInHierarchy).ToArray<Collider2D>();
 		}
 	}
 

@@ -138,6 +138,7 @@ namespace UnityEngine
 		{
 			component.gameObject = this;
 			components.Add(component);
+			EngineHost.components.Add(component);
 		}
 
 		public GameObject gameObject
