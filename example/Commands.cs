@@ -117,7 +117,12 @@ public static class Commands {
 				args = new object[] { go == null ? null : type == typeof(GameObject) ? (object)go : go.GetComponent(type.Name) };
 			}
 		}
-		method.Invoke(component, args);
+		try {
+			method.Invoke(component, args);
+		} catch (TargetInvocationException e) {
+			// As in Unity, the script's exception is logged and the game goes on.
+			Console.WriteLine("Exception in " + target + ": " + e.InnerException.Message);
+		}
 	}
 
 	/// <summary>
