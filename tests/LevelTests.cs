@@ -52,12 +52,13 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void SurviveIsWonAtTheTimeLimitConquerAndRouteAreLostThere () {
+	public void SurviveIsWonAtTheTimeLimitTheOthersAreLostThere () {
 		string[] survive = PlayOneMinute("Level_1", 0).Split('|');
 		Assert.DoesNotContain("wonPanel", survive[0]);
 		Assert.Contains("winLabel: SURVIVE COMPLETED", survive[1]);
 		Assert.Contains("Analytics: Won Level 1", survive[1]);
 
+		Assert.Contains("endPanelTitle: GAME OVER", PlayOneMinute("Level_0", 0).Split('|')[1]);
 		Assert.Contains("endPanelTitle: GAME OVER", PlayOneMinute("Level_2", 0).Split('|')[1]);
 		Assert.Contains("endPanelTitle: GAME OVER", PlayOneMinute("Level_3", 5).Split('|')[1]);
 	}
@@ -79,6 +80,15 @@ public class LevelTests {
 			}
 			Assert.Contains("Analytics: Won Level 0", play.Do("wait 0.3"));
 			Assert.Equal(1, PlayerPrefs.GetInt("levelReached"));
+		}
+	}
+
+	[Fact]
+	public void ALevelPanelSelectsEasyForASavedDifficultyAboveInsane () {
+		using (Play play = new Play("firstStart=1 difficulty=4")) {
+			play.OpenGame();
+			Assert.Contains("DifficultLabel_0:  (red)", OpenLevel(play, "Level_1"));
+			Assert.Equal(0, PlayerPrefs.GetInt("difficulty"));
 		}
 	}
 }
