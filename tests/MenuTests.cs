@@ -49,7 +49,7 @@ public class MenuTests {
 			Assert.Equal(Color.white, play.Label("difficultyEasyLabel").color);
 			Assert.Equal(Color.red, play.Label("galaxyDimNormal").color);
 
-			Commands.Start(PlayerPrefs.path);
+			Commands_CS.Start(PlayerPrefs.path);
 			play.Do("wait 1.5");
 			Assert.Equal(Color.red, play.Label("difficultyInsaneLabel").color);
 			Assert.Equal(Color.red, play.Label("galaxyDimNormal").color);

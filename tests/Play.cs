@@ -19,14 +19,14 @@ public sealed class Play : IDisposable {
 	public Play (string savedValues = "") {
 		File.WriteAllText(prefsPath, savedValues.Replace(' ', '\n'));
 		Console.SetOut(output);
-		Commands.Start(prefsPath);
+		Commands_CS.Start(prefsPath);
 	}
 
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	public string Do (params string[] lines) {
 		int start = output.GetStringBuilder().Length;
 		foreach (string line in lines) {
-			Commands.Run(line);
+			Commands_CS.Run(line);
 		}
 		string printed = output.ToString().Substring(start);
 		Assert.DoesNotContain("Exception", printed);

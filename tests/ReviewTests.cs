@@ -8,12 +8,12 @@ public class ReviewTests {
 			Assert.DoesNotContain("Dialog:", play.Do("wait 0.1"));
 			Assert.Equal(4, PlayerPrefs.GetInt("AskForReview"));
 
-			Commands.Start(PlayerPrefs.path);
+			Commands_CS.Start(PlayerPrefs.path);
 			Assert.Contains("Dialog:", play.Do("wait 0.1"));
 			play.Do("answer rated");
 			Assert.Equal(-2, PlayerPrefs.GetInt("AskForReview"));
 
-			Commands.Start(PlayerPrefs.path);
+			Commands_CS.Start(PlayerPrefs.path);
 			Assert.DoesNotContain("Dialog:", play.Do("wait 0.1"));
 			Assert.Equal(-2, PlayerPrefs.GetInt("AskForReview"));
 		}

@@ -11,7 +11,7 @@ public class SoundTests {
 			Assert.False(Soundtrack_CS.Instance.audio.isPlaying);
 			Assert.Equal(0f, NGUITools.soundVolume);
 
-			Commands.Start(PlayerPrefs.path);
+			Commands_CS.Start(PlayerPrefs.path);
 			play.OpenGame();
 			SoundsManager_CS sounds = play.Get<SoundsManager_CS>();
 			Assert.True(sounds.soundtrackToggle.value);

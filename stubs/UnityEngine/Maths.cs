@@ -5,38 +5,30 @@ using System.Globalization;
 
 #pragma warning disable 660, 661
 
-namespace UnityEngine
-{
-	public struct Vector2
-	{
+namespace UnityEngine {
+	public struct Vector2 {
 		public float x;
 		public float y;
 
-		public Vector2(float x, float y)
-		{
+		public Vector2(float x, float y) {
 			this.x = x;
 			this.y = y;
 		}
 
-		public static Vector2 zero
-		{
+		public static Vector2 zero {
 			get { return new Vector2(0, 0); }
 		}
 
-		public float sqrMagnitude
-		{
+		public float sqrMagnitude {
 			get { return x * x + y * y; }
 		}
 
-		public float magnitude
-		{
+		public float magnitude {
 			get { return (float)Math.Sqrt(sqrMagnitude); }
 		}
 
-		public Vector2 normalized
-		{
-			get
-			{
+		public Vector2 normalized {
+			get {
 				float length = magnitude;
 				return length > 1e-5f ? new Vector2(x / length, y / length) : zero;
 			}
@@ -52,27 +44,23 @@ namespace UnityEngine
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
 		}
 	}
 
-	public struct Vector3
-	{
+	public struct Vector3 {
 		public float x;
 		public float y;
 		public float z;
 
-		public Vector3(float x, float y, float z)
-		{
+		public Vector3(float x, float y, float z) {
 			this.x = x;
 			this.y = y;
 			this.z = z;
 		}
 
-		public static Vector3 forward
-		{
+		public static Vector3 forward {
 			get { return new Vector3(0, 0, 1); }
 		}
 
@@ -80,34 +68,29 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
 		}
 	}
 
-	public struct Quaternion
-	{
+	public struct Quaternion {
 		public float x;
 		public float y;
 		public float z;
 		public float w;
 
-		public Quaternion(float x, float y, float z, float w)
-		{
+		public Quaternion(float x, float y, float z, float w) {
 			this.x = x;
 			this.y = y;
 			this.z = z;
 			this.w = w;
 		}
 
-		public static Quaternion identity
-		{
+		public static Quaternion identity {
 			get { return new Quaternion(0, 0, 0, 1); }
 		}
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
+		public static Quaternion AngleAxis(float angle, Vector3 axis) {
 			float length = (float)Math.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
 			float half = angle * Mathf.Deg2Rad * 0.5f;
 			float s = (float)Math.Sin(half) / length;
@@ -115,13 +98,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>Unity's order: around z, then x, then y.</summary>
-		public static Quaternion Euler(float x, float y, float z)
-		{
+		public static Quaternion Euler(float x, float y, float z) {
 			return AngleAxis(y, new Vector3(0, 1, 0)) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, new Vector3(0, 0, 1));
 		}
 
-		public static Quaternion operator *(Quaternion a, Quaternion b)
-		{
+		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(
 				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
 				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -130,23 +111,20 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Color
-	{
+	public struct Color {
 		public float r;
 		public float g;
 		public float b;
 		public float a;
 
-		public Color(float r, float g, float b, float a)
-		{
+		public Color(float r, float g, float b, float a) {
 			this.r = r;
 			this.g = g;
 			this.b = b;
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
+		public Color(float r, float g, float b) : this(r, g, b, 1f) {
 		}
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
@@ -156,26 +134,22 @@ namespace UnityEngine
 		public static bool operator ==(Color c1, Color c2) { return c1.r == c2.r && c1.g == c2.g && c1.b == c2.b && c1.a == c2.a; }
 		public static bool operator !=(Color c1, Color c2) { return !(c1 == c2); }
 
-		public static implicit operator Color(Color32 c)
-		{
+		public static implicit operator Color(Color32 c) {
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
 
-		public override string ToString()
-		{
+		public override string ToString() {
 			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 
-	public struct Color32
-	{
+	public struct Color32 {
 		public byte r;
 		public byte g;
 		public byte b;
 		public byte a;
 
-		public Color32(byte r, byte g, byte b, byte a)
-		{
+		public Color32(byte r, byte g, byte b, byte a) {
 			this.r = r;
 			this.g = g;
 			this.b = b;
@@ -183,8 +157,7 @@ namespace UnityEngine
 		}
 	}
 
-	public static class Mathf
-	{
+	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
@@ -197,29 +170,24 @@ namespace UnityEngine
 		public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
 	}
 
-	public static class Random
-	{
+	public static class Random {
 		static System.Random generator = new System.Random();
 
-		public static int seed
-		{
+		public static int seed {
 			set { generator = new System.Random(value); }
 		}
 
 		/// <summary>max is exclusive.</summary>
-		public static int Range(int min, int max)
-		{
+		public static int Range(int min, int max) {
 			return max <= min ? min : min + generator.Next(max - min);
 		}
 
 		/// <summary>max is inclusive.</summary>
-		public static float Range(float min, float max)
-		{
+		public static float Range(float min, float max) {
 			return min + (float)generator.NextDouble() * (max - min);
 		}
 
-		public static float value
-		{
+		public static float value {
 			get { return (float)generator.NextDouble(); }
 		}
 	}

@@ -8,7 +8,7 @@ using UnityEngine;
 /// Unity's part of the game: the player's typed commands become frames, taps, buttons and
 /// answers, and "show" prints what the screen would show.
 /// </summary>
-public static class Commands {
+public static class Commands_CS {
 
 	static readonly Vector2 screenCenter = new Vector2(640, 360);
 
@@ -18,7 +18,7 @@ public static class Commands {
 	public static void Start (string prefsPath) {
 		PlayerPrefs.path = prefsPath;
 		PlayerPrefs.Reload();
-		Scenes.Register();
+		Scenes_CS.Register();
 		EngineHost.Reset("Splash");
 	}
 

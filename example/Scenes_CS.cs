@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 /// <summary>
 /// The "Splash" and "Game" scenes, built in code as the scene files would hold them. Art is blank.
 /// </summary>
-public static class Scenes {
+public static class Scenes_CS {
 
 	static readonly AudioClip soundtrackClip = new AudioClip { name = "Soundtrack" };
 
