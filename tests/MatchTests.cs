@@ -74,6 +74,8 @@ public class MatchTests {
 			Assert.Equal(4, player.GetEnergyBarValue());
 			play.Do("wait 0.2");
 			Assert.Equal((Color)new Color32(0, 117, 177, 255), linked.planetSprite.color);
+			Assert.NotEmpty(linked.GetComponentsInChildren<PlanetsLinkLine_CS>());
+			Assert.All(linked.GetComponentsInChildren<PlanetsLinkLine_CS>(), line => Assert.Equal(linked.planetSprite.color, line.meshRenderer.material.color));
 
 			homeless.planets[0].SetPlanet(play.Team("Team_0"));
 			unlinked.AddDamage(5000, homeless, homeless.spaceShips[0]);
