@@ -11,6 +11,7 @@ using UnityEngine;
 public static class Commands_CS {
 
 	static readonly Vector2 screenCenter = new Vector2(640, 360);
+	const string commands = "Commands: wait S, click Component.Method [arg], tap X Y, drag X1 Y1 X2 Y2, pinch F, key escape, app pause|resume, answer rated|remind|declined, show";
 
 	/// <summary>
 	/// Registers the scenes and opens "Splash", with the saved values in prefsPath.
@@ -28,6 +29,15 @@ public static class Commands_CS {
 		if (words.Length == 0) {
 			return;
 		}
+		try {
+			Command(words);
+		} catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is OverflowException) {
+			// A missing or wrong word: the game goes on as it was.
+			Console.WriteLine(commands);
+		}
+	}
+
+	static void Command (string[] words) {
 		switch (words[0]) {
 		case "wait":
 			EngineHost.Run(Number(words[1]));
@@ -57,11 +67,11 @@ public static class Commands_CS {
 			Frame(Finger(screenCenter - half - move, move * -1, TouchPhase.Moved), Finger(screenCenter + half + move, move, TouchPhase.Moved));
 			Frame(Finger(screenCenter - half - move, Vector2.zero, TouchPhase.Ended), Finger(screenCenter + half + move, Vector2.zero, TouchPhase.Ended));
 			break;
-		case "key":
+		case "key" when words[1] == "escape":
 			Input.SetFrame(KeyCode.Escape);
 			EngineHost.RunFrame();
 			break;
-		case "app":
+		case "app" when words[1] == "pause" || words[1] == "resume":
 			EngineHost.ApplicationPause(words[1] == "pause");
 			break;
 		case "answer":
@@ -73,7 +83,7 @@ public static class Commands_CS {
 			Show();
 			break;
 		default:
-			Console.WriteLine("Commands: wait S, click Component.Method [arg], tap X Y, drag X1 Y1 X2 Y2, pinch F, key escape, app pause|resume, answer rated|remind|declined, show");
+			Console.WriteLine(commands);
 			break;
 		}
 	}
@@ -126,7 +136,8 @@ public static class Commands_CS {
 	}
 
 	/// <summary>
-	/// What the screen shows: the active panels and labels, the planets, the ships and the camera.
+	/// What the screen shows: the active panels and labels, the planets, the ships, the camera, and
+	/// what plays: the music, the sounds' volume and the one-shots each clip played.
 	/// </summary>
 	static void Show () {
 		Console.WriteLine("panels: " + string.Join(", ", EngineHost.Components<UIPanel>().Where(p => p.gameObject.activeInHierarchy).Select(p => p.name)));
@@ -158,6 +169,15 @@ public static class Commands_CS {
 		}
 		if (camera != null) {
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera at {0} size {1:F2}", (Vector2)camera.transform.position, camera.orthographicSize));
+		}
+		if (Soundtrack_CS.Instance != null) {
+			Console.WriteLine("music: " + (Soundtrack_CS.Instance.audio.isPlaying ? "playing" : "stopped"));
+		}
+		SoundsManager_CS sounds = EngineHost.Components<SoundsManager_CS>().FirstOrDefault();
+		if (sounds != null) {
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "sounds: {0}, battle volume {1:F2}, played {2}",
+				NGUITools.soundVolume > 0 ? "on" : "off", sounds.audio.volume,
+				string.Join(", ", EngineHost.Components<AudioSource>().SelectMany(a => a.oneShotsPlayed).GroupBy(p => p.Key).Select(g => g.Key + " " + g.Sum(p => p.Value)))).TrimEnd());
 		}
 	}
 }

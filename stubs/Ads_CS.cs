@@ -1,13 +1,13 @@
 // Stand-in for the ad network behind Ads_CS (no ad service here): one instance for the whole run,
 // a banner that can be hidden, and an interstitial that loads at once, opens on the frame after it
-// is shown and is closed by the user on the frame after that.
+// is shown (unless the ads are hidden) and is closed by the user on the frame after that.
 using UnityEngine;
 
 public class Ads_CS {
 	static Ads_CS instance;
 	public static bool IsInterstisialsAdReady;
 
-	bool bannerActive = true;
+	bool adsActive = true;
 	GuiController_CS listener;
 
 	public static Ads_CS Instance {
@@ -20,15 +20,15 @@ public class Ads_CS {
 	}
 
 	public void HideAds() {
-		bannerActive = false;
+		adsActive = false;
 	}
 
 	public void DeHideAds() {
-		bannerActive = true;
+		adsActive = true;
 	}
 
 	public bool IsAdsActive() {
-		return bannerActive;
+		return adsActive;
 	}
 
 	public void InitialSet(GuiController_CS guiRec) {
@@ -43,7 +43,7 @@ public class Ads_CS {
 	}
 
 	public void ShowInterstitial() {
-		if (listener == null) {
+		if (listener == null || !adsActive) {
 			return;
 		}
 		// As on the phone, the ad reports that it opened on a later frame, and the user closes

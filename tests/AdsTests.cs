@@ -45,6 +45,7 @@ public class AdsTests {
 			Assert.False(Ads_CS.Instance.IsAdsActive());
 			Assert.Equal(1, PlayerPrefs.GetInt("videoEndRemoveAds"));
 			Assert.Equal(1, PlayerPrefs.GetInt("videoEndRemoveAdsNum"));
+			Assert.DoesNotContain("interstitial open", play.Do("click GuiController_CS.ToHome", "wait 200", "click GuiController_CS.ToGameMode", "wait 3"));
 
 			// A new game scene keeps the ads off.
 			play.Do("click MainController_CS.StartNewGame", "wait 0.1");

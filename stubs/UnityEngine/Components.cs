@@ -125,7 +125,8 @@ namespace UnityEngine {
 		public float volume = 1f;
 
 		public bool isPlaying { get; private set; }
-		public int oneShotsPlayed { get; private set; }
+		// How many times each clip, by its name, was played as a one-shot.
+		public readonly Dictionary<string, int> oneShotsPlayed = new Dictionary<string, int>();
 
 		public void Play() {
 			isPlaying = true;
@@ -136,7 +137,8 @@ namespace UnityEngine {
 		}
 
 		public void PlayOneShot(AudioClip oneShot) {
-			oneShotsPlayed++;
+			oneShotsPlayed.TryGetValue(oneShot.name, out int played);
+			oneShotsPlayed[oneShot.name] = played + 1;
 		}
 	}
 
