@@ -872,7 +872,6 @@ public class GuiController_CS : MonoBehaviour {
 		int PlanetsConquered = playerTeamData.TotPlanetsConquered();
 		statPlanetsConquered.text = PlanetsConquered.ToString();
 		statLightyear.text = lightyearRouted.ToString("F1");
-		soundsManager.PlayPlanetConqueredSound();
 		
 		isPause = true;
 		Time.timeScale = 0;
@@ -1116,7 +1115,7 @@ public class GuiController_CS : MonoBehaviour {
 	public void PlayLevels(){
 		Time.timeScale = 1;
 		if(playReady){
-			SetPanel(gamePanel,true);
+			SetPanel(levelsScrollPanel,true);
 		}
 	}
 	

@@ -71,8 +71,6 @@ public class LevelMenuSettings_CS : MonoBehaviour {
 		difficultButtons[2].isEnabled = false;
 		difficultButtons[3].isEnabled = false;
 
-		difficultyReached = 3;
-
 		if (difficultyReached == 1) {
 			difficultButtons[1].isEnabled = true;
 			difficultButtons[1].defaultColor = notSelectedColor;
@@ -152,8 +150,6 @@ public class LevelMenuSettings_CS : MonoBehaviour {
 	private void SetButton () {
 		difficultButtons[0].isEnabled = true;
 		difficultButtons[0].defaultColor = notSelectedColor;
-
-		difficultyReached = 3;
 
 		if (difficultyReached == 1) {
 			difficultButtons[1].isEnabled = true;

@@ -72,6 +72,8 @@ public class SpaceShip_CS : MonoBehaviour
 		
 		defendMode = false;
 		death = false;
+		isIdle = false;
+		returning = false;
 		
 		targetPos = new Vector2 (transform.position.x, transform.position.y);
 		teamData = teamDataRec;
@@ -361,7 +363,7 @@ public class SpaceShip_CS : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The home position is recorded only when a move ends and the ship is not on a return trip.
+	/// The home position is recorded when the ship is set up or a move ends, never on a return trip.
 	/// This keeps the point reached by an order as the place the ship guards and comes back to.
 	/// </summary>
 	public void SetIdle ()

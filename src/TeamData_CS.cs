@@ -177,7 +177,7 @@ public class TeamData_CS : MonoBehaviour {
 
 		// Dims the team's UI line only once the team has no planets and no ships. Team_0 is never
 		// dimmed.
-		if(team != "Team_0" && planets.Count <= 0 && spaceShips.Count <= 0){
+		if(team != "Team_0" && planets.Count <= 0 && spaceShips.Count <= 0 && teamInfoLabel != null){
 			UnityEngine.Color colore;
 			UI2DSprite line = teamInfoLabel.transform.parent.gameObject.GetComponentInChildren<UI2DSprite>();
 

@@ -219,14 +219,14 @@ public class TeamManager_CS : MonoBehaviour {
 
 			if (rndVal < rndVal2){
 				AttackNearestPlayerPlanet();
-				if( targetPlanet == null ){
+				if( targetPlanet == null || targetPlanet.tag == teamData.team ){
 					AttackRandomPlanet();
 				}
 			}
 			else{
 				if (rndVal < rndVal3){
 					AttackNearestPlanet();
-					if( targetPlanet == null ){
+					if( targetPlanet == null || targetPlanet.tag == teamData.team ){
 						AttackRandomPlanet();
 					}
 				}

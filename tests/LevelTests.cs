@@ -84,11 +84,13 @@ public class LevelTests {
 	}
 
 	[Fact]
-	public void ALevelPanelSelectsEasyForASavedDifficultyAboveInsane () {
-		using (Play play = new Play("firstStart=1 difficulty=4")) {
+	public void ALevelPanelEnablesTheReachedDifficultiesAndSelectsEasyForALockedOne () {
+		using (Play play = new Play("firstStart=1 difficulty=2 difficultyReachedLevel_1=1")) {
 			play.OpenGame();
 			Assert.Contains("DifficultLabel_0:  (red)", OpenLevel(play, "Level_1"));
 			Assert.Equal(0, PlayerPrefs.GetInt("difficulty"));
+			Assert.Contains("buttons: DifficultButton_0, DifficultButton_1, DifficultButton_2 (disabled), DifficultButton_3 (disabled)",
+				play.Do("click LevelMenuSettings_CS.SetDifficultyNormal", "show"));
 		}
 	}
 }

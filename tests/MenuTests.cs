@@ -18,6 +18,8 @@ public class MenuTests {
 			Assert.Contains("panels: gameModePanel", play.Do("click GuiController_CS.Play", "show"));
 			Assert.Contains("panels: teamPanel", play.Do("wait 2", "click GuiController_CS.Play", "show"));
 			Assert.Contains("panels: gameModePanel", play.Do("key escape", "show"));
+			Assert.Contains("panels: levelsScrollPanel", play.Do("click GuiController_CS.PlayLevels", "show"));
+			Assert.Contains("panels: gameModePanel", play.Do("key escape", "show"));
 			Assert.Contains("panels: levelsScrollPanel", play.Do("click GuiController_CS.ToLevelsScroll", "show"));
 			Assert.Contains("panels: gameModePanel", play.Do("key escape", "show"));
 			Assert.Contains("panels: startPanel", play.Do("key escape", "show"));
