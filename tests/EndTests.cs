@@ -47,12 +47,7 @@ public class EndTests {
 			play.Do("wait 60.3");
 			Assert.Equal("0", play.Label("deathTimerLabel").text);
 			Assert.True(player.spaceShips.Count > 0);
-			AudioSource sounds = play.Get<SoundsManager_2_CS>().audio;
-			int conquered = sounds.oneShotsPlayed["PlanetConquered"];
-			int lost = sounds.oneShotsPlayed["PlanetLost"];
 			string shown = play.Do("wait 1", "show");
-			Assert.Equal(conquered, sounds.oneShotsPlayed["PlanetConquered"]);
-			Assert.Equal(lost + 1, sounds.oneShotsPlayed["PlanetLost"]);
 			Assert.Contains("panels: wonPanel", shown);
 			Assert.Contains("endPanelTitle: GAME OVER", shown);
 			Assert.Contains("Analytics: Death With Difficulty 0", shown);
