@@ -145,7 +145,7 @@ public static class Commands_CS {
 			string color = label.color == Color.red ? " (red)" : label.color == Color.green ? " (green)" : "";
 			Console.WriteLine("  " + label.name + ": " + label.text + color);
 		}
-		Console.WriteLine("buttons: " + string.Join(", ", EngineHost.Components<Transform>().Where(t => t.name.Contains("Button") && t.gameObject.activeInHierarchy).Select(t => t.name + (t.GetComponent<UIButton>() != null && !t.GetComponent<UIButton>().isEnabled ? " (disabled)" : ""))));
+		Console.WriteLine("buttons: " + string.Join(", ", EngineHost.Components<Transform>().Where(t => t.name.Contains("Button") && t.gameObject.activeInHierarchy).Select(t => t.name + (t.GetComponent<UIButton>() is UIButton button && !button.isEnabled ? " (disabled)" : ""))));
 		foreach (UI2DSprite sprite in EngineHost.Components<UI2DSprite>().Where(sp => sp.gameObject.activeInHierarchy && (sp.sprite2D != null || sp.color != Color.white))) {
 			Console.WriteLine("  " + sprite.name + ": " + (sprite.sprite2D != null ? sprite.sprite2D.name + " " : "") + sprite.color);
 		}
