@@ -174,8 +174,8 @@ public class GameController_CS : MonoBehaviour
 		{
 			// The upper bound of the int overload of Random.Range is exclusive, so the index is
 			// always valid.
-			int planetNeural = Random.Range( 0, planetsNeutral.Count );
-			Planet_CS planetRandom = planetsNeutral[ planetNeural ] ;
+			int planetNeutralIndex = Random.Range( 0, planetsNeutral.Count );
+			Planet_CS planetRandom = planetsNeutral[ planetNeutralIndex ] ;
 			
 			string teamName = "Team_"+i;
 			
@@ -295,8 +295,8 @@ public class GameController_CS : MonoBehaviour
 		
 		int i = 0;
 
-		float noisePosXY = 0.7f;
-		float noisePosZ = 0.2f;
+		float ringScaleY = 0.7f;
+		float noisePos = 0.2f;
 		
 		while(!makingGrid)
 		{
@@ -308,10 +308,10 @@ public class GameController_CS : MonoBehaviour
 			
 			for(int c = 0; c < planetsInRow; c ++ )
 			{
-				float xPos = distUnitLocal*rowNum*Mathf.Cos( angle ) + Random.Range( -noisePosZ, noisePosZ );
+				float xPos = distUnitLocal*rowNum*Mathf.Cos( angle ) + Random.Range( -noisePos, noisePos );
 				// Scaling y by 0.7 squashes each ring into an ellipse. Both axes also get up to
 				// ±0.2 of jitter.
-				float yPos = distUnitLocal*rowNum*Mathf.Sin( angle )*noisePosXY + Random.Range( -noisePosZ, noisePosZ );
+				float yPos = distUnitLocal*rowNum*Mathf.Sin( angle )*ringScaleY + Random.Range( -noisePos, noisePos );
 
 				// Planets sit on concentric rings. Ring r has radius 4.5*r and 4+2*(r-1) planets,
 				// so the counts are 4, 6, 8, 10, 12. The sizes 10, 18, 28 and 40 each fill whole
@@ -355,7 +355,7 @@ public class GameController_CS : MonoBehaviour
 			{
 				// This acts as "no limit" when searching for the nearest planet.
 				float lengthCmp = 100000f;
-				Planet_CS planetComapared= null; 
+				Planet_CS planetCompared= null; 
 				for(int t = 0; t < planetsNeutral.Count; t++ )
 				{
 					Planet_CS aPlanetNext_ = planetsNeutral[t];
@@ -386,13 +386,13 @@ public class GameController_CS : MonoBehaviour
 							if( Mathf.Abs(distDif.magnitude) <= lengthCmp)
 							{
 								lengthCmp = Mathf.Abs(distDif.magnitude);
-								planetComapared = aPlanetNext_;
+								planetCompared = aPlanetNext_;
 							}
 						}
 					}
 				}
 				
-				planetLinks.Add( planetComapared );
+				planetLinks.Add( planetCompared );
 			}
 			
 			planetLinks.Remove(aPlanet_);
@@ -419,7 +419,7 @@ public class GameController_CS : MonoBehaviour
 				for(int n = 0; n < numConnect_ ; n++)
 				{
 					float lengthCmp = 1000f;
-					Planet_CS planetComapared= null; 
+					Planet_CS planetCompared= null; 
 					
 					for(int t = 0; t < planetsNeutral.Count; t++ )
 					{
@@ -451,13 +451,13 @@ public class GameController_CS : MonoBehaviour
 								if( Mathf.Abs(distDif.magnitude) <= lengthCmp)
 								{
 									lengthCmp = Mathf.Abs(distDif.magnitude);
-									planetComapared = aPlanetNext_;
+									planetCompared = aPlanetNext_;
 								}
 							}
 						}
 					}
-					planetComapared.planetsLinks.Add(aPlanet_);
-					aPlanet_.planetsLinksOrigin.Add( planetComapared );
+					planetCompared.planetsLinks.Add(aPlanet_);
+					aPlanet_.planetsLinksOrigin.Add( planetCompared );
 				}
 			}
 		}
@@ -468,8 +468,8 @@ public class GameController_CS : MonoBehaviour
 		// 5 Teams
 		for( int i = 1; i < 6; i ++ )
 		{
-			int planetNeural = Random.Range( 0, planetsNeutral.Count );
-			Planet_CS planetRandom = planetsNeutral[ planetNeural ] ;
+			int planetNeutralIndex = Random.Range( 0, planetsNeutral.Count );
+			Planet_CS planetRandom = planetsNeutral[ planetNeutralIndex ] ;
 			
 			string teamName = "Team_"+i;
 			

@@ -13,7 +13,7 @@ public class GuiController_CS : MonoBehaviour {
 	public Transform upgradesAvailableContainer;
 	public UILabel upgradesAvailableValue;
 	public UISlider energyBarSlider;
-	float energyBarMaxValue;
+	float energyBarScale;
 	public UILabel winLabel;
 	public UILabel resumeLabel;
 	public UIPanel pausePanel;
@@ -66,7 +66,7 @@ public class GuiController_CS : MonoBehaviour {
 	UIPanel activePanel;
 	float prevTimeScale;
 	//Interstitials
-	float interstitialsDealy = 1.0f;
+	float interstitialsDelay = 1.0f;
 	float lastInterstTime;
 	float interstitialsMinTimeInterval = 3.0f; //3 Minutes
 	float interstitialsPauseMinTimeInterval = 5.0f; //5 Minutes
@@ -129,9 +129,9 @@ public class GuiController_CS : MonoBehaviour {
 		// The first session ping comes after 60 s, then one every 180 s.
 		InvokeRepeating("GoogleAnalyticsUpdate",60.0f,180.0f);
 		// GetFloat returns 0 when the key is missing, so a 1 s delay is used instead.
-		interstitialsDealy = PlayerPrefs.GetFloat("rb_interstitialDelay");
-		if(interstitialsDealy <= 0)
-			interstitialsDealy = 1.0f;
+		interstitialsDelay = PlayerPrefs.GetFloat("rb_interstitialDelay");
+		if(interstitialsDelay <= 0)
+			interstitialsDelay = 1.0f;
 		// A nonzero value means ads were removed by video and not yet reset by a finished match.
 		int adsOff = PlayerPrefs.GetInt("videoEndRemoveAds");
 		if(adsOff > 0){
@@ -160,7 +160,7 @@ public class GuiController_CS : MonoBehaviour {
 		googleA.LogScreen("Session Update");
 	}
 	/// <summary>
-	/// Schedules an interstitial after interstitialsDealy seconds, at most once per 3 minutes
+	/// Schedules an interstitial after interstitialsDelay seconds, at most once per 3 minutes
 	/// (interstitialsMinTimeInterval * 60 = 180 s). lastInterstTime is read from PlayerPrefs, but
 	/// Time.time starts again from zero on each launch. The stored value can therefore be larger
 	/// than the current time, and Mathf.Abs makes that negative gap count as elapsed time.
@@ -169,13 +169,13 @@ public class GuiController_CS : MonoBehaviour {
 		if(lastInterstTime > 0) {
 			float time = Time.time - lastInterstTime;
 			if(Mathf.Abs(time) > interstitialsMinTimeInterval * 60.0f){
-				Invoke("ShowInterst",interstitialsDealy);
+				Invoke("ShowInterst",interstitialsDelay);
 				// This flag lets a match start cancel the pending ShowInterst and report it as not
 				// shown.
 				interstitialsCountdownStart = true;
 			}
 		} else {
-			Invoke("ShowInterst",interstitialsDealy);
+			Invoke("ShowInterst",interstitialsDelay);
 			interstitialsCountdownStart = true;
 		}
 	}
@@ -360,7 +360,7 @@ public class GuiController_CS : MonoBehaviour {
 		string version = WWW.EscapeURL("1.1");
 		
 		
-		string intervalSeconds = WWW.EscapeURL(interstitialsDealy.ToString());
+		string intervalSeconds = WWW.EscapeURL(interstitialsDelay.ToString());
 		
 		url = "http://cloud.stats-host.example/product/generic/remote_stats.php?"
 				+ "cmd=" + "interstitial"
@@ -444,9 +444,9 @@ public class GuiController_CS : MonoBehaviour {
 					healthButton.gameObject.SetActive(true);
 					speedButton.gameObject.SetActive(true);
 				}
-				// energyBarMaxValue holds 1 / max (set in SetTeamData), so this scales the team's
-				// energy into the slider's 0..1 range.
-				float value = energyBarMaxValue * playerTeamData.GetEnergyBarValue();
+				// energyBarScale is 1 / max (set in SetTeamData), so this scales the team's energy
+				// into the slider's 0..1 range.
+				float value = energyBarScale * playerTeamData.GetEnergyBarValue();
 				energyBarSlider.value = value;
 				
 				// Elapsed match time is shown as mm:ss. For example, t = 125.7 gives minutes = 2
@@ -634,7 +634,7 @@ public class GuiController_CS : MonoBehaviour {
 		upgradesAvailableValue.text = "" + playerTeamData.upgradesAvailable;
 		// Stores the reciprocal of the maximum energy so UpdateGui can multiply instead of divide.
 		// A maximum of 0 would make this infinite.
-		energyBarMaxValue = 1.0f / playerTeamData.GetEnergyBarMaxValue();
+		energyBarScale = 1.0f / playerTeamData.GetEnergyBarMaxValue();
 	}
 	public void AttackButtonTouched(){
 		if(playerTeamData.AttackUpgrade()){
@@ -891,8 +891,8 @@ public class GuiController_CS : MonoBehaviour {
 			
 			//Levels
 			if(levelConfig != null){
-				int rlevel = PlayerPrefs.GetInt("levelReached");
-				if(rlevel <= levelConfig.levelNum){
+				int levelReached = PlayerPrefs.GetInt("levelReached");
+				if(levelReached <= levelConfig.levelNum){
 					int newLevel = levelConfig.levelNum + 1;
 					PlayerPrefs.SetInt("levelReached",newLevel);
 				}

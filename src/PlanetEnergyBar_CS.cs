@@ -18,7 +18,7 @@ public class PlanetEnergyBar_CS : MonoBehaviour {
 	/// <summary>
 	/// The bar's length is the life fraction: 0 is empty, 1 is full.
 	/// </summary>
-	public void Setvalue (float value) {
+	public void SetValue (float value) {
 		bar.localScale = new Vector3(value, bar.localScale.y, bar.localScale.z);
 	}
 

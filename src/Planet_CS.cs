@@ -160,7 +160,7 @@ public class Planet_CS : MonoBehaviour {
 		
 		// The bar shows life as a fraction of lifeMax: 550 / 1100 gives 0.5.
 		float volumeVal = life/lifeMax;
-		energyBar.Setvalue(volumeVal);
+		energyBar.SetValue(volumeVal);
 	}
 	
 	/// <summary>
@@ -427,13 +427,13 @@ public class Planet_CS : MonoBehaviour {
 		// A non-player planet is drawn at full colour only if some planet linking into it belongs
 		// to the player. Otherwise it is dimmed to 30%.
 		if (teamData.team != teamData.playerTeam) {
-			bool isAdjecent = false;
+			bool isAdjacent = false;
 			for (int i=0; i < planetsLinksOrigin.Count; i++) {
 				if (planetsLinksOrigin[i].teamData.team == teamData.playerTeam) {
-					isAdjecent = true;
+					isAdjacent = true;
 				}
 			}
-			if (!isAdjecent) {
+			if (!isAdjacent) {
 				planetSprite.color = new Color (newColor.r * noTeamColorMult, newColor.g * noTeamColorMult, newColor.b * noTeamColorMult,newColor.a);
 				energyBar.SetColor (teamData.team, noTeamColorMult);
 			} else {

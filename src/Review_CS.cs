@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Review_CS : MonoBehaviour {
 
-	private int val;
+	private int askForReview;
 
 	private int startForReview = 5;
 
@@ -14,7 +14,7 @@ public class Review_CS : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		CeckReview();
+		CheckReview();
 	
 	}
 	
@@ -23,19 +23,19 @@ public class Review_CS : MonoBehaviour {
 	
 	}
 
-	public void CeckReview()
+	public void CheckReview()
 	{
 		// A missing key reads as 0. Negative values mean the player rated (-2) or declined (-1),
 		// and then counting stops for good.
-		val = PlayerPrefs.GetInt("AskForReview");
-		if(val>=0)
+		askForReview = PlayerPrefs.GetInt("AskForReview");
+		if(askForReview>=0)
 		{
-			val = val + 1;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = askForReview + 1;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			// From the fifth launch on, the popup shows on every launch until answered; e.g. a
 			// stored 4 becomes 5 and triggers it.
-			if(val>=startForReview)
+			if(askForReview>=startForReview)
 			{
 				AndroidRateUsPopUp rate = AndroidRateUsPopUp.Create(rateTitle,rateText, googlestoreLink);
 				rate.OnComplete += OnRatePopUpCloseAndroid;
@@ -47,18 +47,18 @@ public class Review_CS : MonoBehaviour {
 	{
 		switch(result) {
 		case IOSDialogResult.RATED:
-			val = -2;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = -2;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			break;
 		case IOSDialogResult.REMIND:
-			val = 0;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = 0;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			break;
 		case IOSDialogResult.DECLINED:
-			val = -1;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = -1;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			break;
 		}
@@ -68,19 +68,19 @@ public class Review_CS : MonoBehaviour {
 	{
 		switch(result) {
 		case AndroidDialogResult.RATED:
-			val = -2;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = -2;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			break;
 		case AndroidDialogResult.REMIND:
 			// Remind resets the count, so the popup returns five launches later.
-			val = 0;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = 0;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			break;
 		case AndroidDialogResult.DECLINED:
-			val = -1;
-			PlayerPrefs.SetInt("AskForReview",val);
+			askForReview = -1;
+			PlayerPrefs.SetInt("AskForReview",askForReview);
 			PlayerPrefs.Save();
 			break;
 		}

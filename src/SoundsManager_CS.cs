@@ -17,9 +17,9 @@ public class SoundsManager_CS : MonoBehaviour
 	{
 		// A stored 1 means music off; a missing key reads 0, so music starts by default. A checked
 		// toggle means muted.
-		int val = PlayerPrefs.GetInt("soundtrack");
+		int soundtrackOff = PlayerPrefs.GetInt("soundtrack");
 		
-		if(val>0)
+		if(soundtrackOff>0)
 		{
 			soundtrackToggle.value = true;
 			StopSoundtrack();
@@ -30,9 +30,9 @@ public class SoundsManager_CS : MonoBehaviour
 			StartSoundtrack();
 		}
 		
-		int val2 = PlayerPrefs.GetInt("sounds");
+		int soundsOff = PlayerPrefs.GetInt("sounds");
 		
-		if(val2>0)
+		if(soundsOff>0)
 		{
 			soundsActive = false;
 			soundsToggle.value = true;

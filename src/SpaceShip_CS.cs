@@ -330,12 +330,12 @@ public class SpaceShip_CS : MonoBehaviour
 		
 		if (targetObj != null) {
 			if (targetObj.activeInHierarchy) {
-				var direzione = new Vector2 (transform.position.x, transform.position.y);
-				var aux = new Vector2 (targetObj.transform.position.x, targetObj.transform.position.y);
-				var mod_veloc = aux - direzione;
+				var spaceShipPos = new Vector2 (transform.position.x, transform.position.y);
+				var targetObjPos = new Vector2 (targetObj.transform.position.x, targetObj.transform.position.y);
+				var toTarget = targetObjPos - spaceShipPos;
 				// Outside normal defence, a target more than 1 unit away (squared distance above
 				// 1) is dropped here, independently of the fire and movement timers.
-				if (mod_veloc.sqrMagnitude > 1 && defendMode == false) {
+				if (toTarget.sqrMagnitude > 1 && defendMode == false) {
 					targetObj = null;
 				} else {
 					p2Direction = new Vector2 (targetObj.transform.position.x, targetObj.transform.position.y);
@@ -402,16 +402,16 @@ public class SpaceShip_CS : MonoBehaviour
 					}
 					targetPlanet = null;
 				} else {
-					var targetSharp = targetObj.GetComponent<SpaceShip_CS> ();
-					if (targetSharp != null) {
-						var direction = new Vector2 (targetSharp.transform.position.x, targetSharp.transform.position.y) - new Vector2 (transform.position.x, transform.position.y);
+					var targetShip = targetObj.GetComponent<SpaceShip_CS> ();
+					if (targetShip != null) {
+						var direction = new Vector2 (targetShip.transform.position.x, targetShip.transform.position.y) - new Vector2 (transform.position.x, transform.position.y);
 						if (Mathf.Abs (direction.magnitude) <= targetFireRange) {
-							if (targetSharp.isDeath () == false) {
-								targetSharp.AddDamage (attack, this); 
+							if (targetShip.isDeath () == false) {
+								targetShip.AddDamage (attack, this); 
 								attacking = true;
 								if (teamData.GetCameraManager ().GetActualSize () < teamData.GetCameraManager ().GetMaxSize () * 0.7f) {
 									spaceShipsFireLine.gameObject.SetActive (true);
-									spaceShipsFireLine.SetLink (transform.position, targetSharp.transform.position, spaceshipSprite.color);
+									spaceShipsFireLine.SetLink (transform.position, targetShip.transform.position, spaceshipSprite.color);
 								} else {
 									spaceShipsFireLine.gameObject.SetActive (false);
 								}
@@ -458,16 +458,16 @@ public class SpaceShip_CS : MonoBehaviour
 		}
 		if (targetObj != null) {
 			if (targetObj.activeInHierarchy) {
-				var targetSharp = targetObj.GetComponent<SpaceShip_CS> ();
-				if (targetSharp != null) { 
-					var direction = new Vector2 (targetSharp.transform.position.x, targetSharp.transform.position.y) - new Vector2 (transform.position.x, transform.position.y);
+				var targetShip = targetObj.GetComponent<SpaceShip_CS> ();
+				if (targetShip != null) { 
+					var direction = new Vector2 (targetShip.transform.position.x, targetShip.transform.position.y) - new Vector2 (transform.position.x, transform.position.y);
 					if (Mathf.Abs (direction.magnitude) <= targetFireRange) {
-						if (targetSharp.isDeath () == false) {
-							targetSharp.AddDamage (attack, this); 
+						if (targetShip.isDeath () == false) {
+							targetShip.AddDamage (attack, this); 
 							attacking = true;
 							if (teamData.GetCameraManager ().GetActualSize () < teamData.GetCameraManager ().GetMaxSize () * 0.7f) {
 								spaceShipsFireLine.gameObject.SetActive (true);
-								spaceShipsFireLine.SetLink (transform.position, targetSharp.transform.position, spaceshipSprite.color);
+								spaceShipsFireLine.SetLink (transform.position, targetShip.transform.position, spaceshipSprite.color);
 							} else {
 								spaceShipsFireLine.gameObject.SetActive (false);
 							}

@@ -10,7 +10,7 @@ public class TeamData_CS : MonoBehaviour {
 
 	public string team;
 	private int energyBarValue;
-	private int energyBarValueMin = 10;
+	private int energyBarValueMax = 10;
 	public int upgradesAvailable;
 	// Player's Upgrades (temporanee)
 	
@@ -219,7 +219,7 @@ public class TeamData_CS : MonoBehaviour {
 		totShipsDestroyed ++;
 
 		energyBarValue ++;
-		if( energyBarValue >= energyBarValueMin ){
+		if( energyBarValue >= energyBarValueMax ){
 			// Any surplus is dropped: 8 + 4 = 12 resets to 0, not 2.
 			energyBarValue = 0;
 			upgradesAvailable ++;
@@ -231,7 +231,7 @@ public class TeamData_CS : MonoBehaviour {
 
 		// A conquest is worth 4 kills. Three conquests reach 12 and earn one upgrade.
 		energyBarValue += 4;
-		if( energyBarValue >= energyBarValueMin ){
+		if( energyBarValue >= energyBarValueMax ){
 			energyBarValue = 0;
 			upgradesAvailable ++;
 		}
@@ -282,12 +282,9 @@ public class TeamData_CS : MonoBehaviour {
 		return energyBarValue;
 	}
 
-	/// <summary>
-	/// Despite its name, energyBarValueMin is the bar's full value.
-	/// </summary>
 	public int GetEnergyBarMaxValue()
 	{
-		return energyBarValueMin;
+		return energyBarValueMax;
 	}
 
 	public CameraManager_CS GetCameraManager(){

@@ -12,8 +12,8 @@ public class TeamManager_CS : MonoBehaviour {
 	public Planet_CS targetPlanet;
 	private bool planetAttack;
 	private Vector2 targetPos;
-	private float teamTemperamentRndVal_1;
-	private float teamTemperamentRndVal_2;
+	private float teamTemperamentAttack;
+	private float teamTemperamentHealth;
 	private bool firstMove = true;
 
 	void Start () {
@@ -25,24 +25,24 @@ public class TeamManager_CS : MonoBehaviour {
 		// receives its stats and temperament below.
 		if(teamData.playerTeam != teamData.team && teamData.team != "Team_0") {	
 			Invoke("FirstMove",1f);
-			float time1 = UnityEngine.Random.Range(1.1f,2f);
+			float firstUpdateDelay = UnityEngine.Random.Range(1.1f,2f);
 			// Difficulty 0 and unlisted levels keep the 5–8 s interval between strategy updates.
 			// Higher levels repeat faster.
-			float time2 = UnityEngine.Random.Range(5f,8f);
+			float updateInterval = UnityEngine.Random.Range(5f,8f);
 			if(gameController.GetDifficulty() == 1) {
-				time2 = UnityEngine.Random.Range(3f,4f);
+				updateInterval = UnityEngine.Random.Range(3f,4f);
 			}
 			else if(gameController.GetDifficulty() == 2) {
-				time2 = UnityEngine.Random.Range(2f,4f);
+				updateInterval = UnityEngine.Random.Range(2f,4f);
 			}
 			else if(gameController.GetDifficulty() == 3) {
-				time2 = UnityEngine.Random.Range(1.5f,3f);
+				updateInterval = UnityEngine.Random.Range(1.5f,3f);
 			}
 			else if(gameController.GetDifficulty() == 4) {
-				time2 = UnityEngine.Random.Range(2f,4f);
+				updateInterval = UnityEngine.Random.Range(2f,4f);
 			}
 			
-			InvokeRepeating("UpdateStrategy", time1, time2);
+			InvokeRepeating("UpdateStrategy", firstUpdateDelay, updateInterval);
 		}
 		
 		SetTeamCharacteristics();
@@ -51,10 +51,10 @@ public class TeamManager_CS : MonoBehaviour {
 	
 	private void SetTeamTemperament()
 	{
-		teamTemperamentRndVal_1 = UnityEngine.Random.Range(0.1f, 0.8f);
+		teamTemperamentAttack = UnityEngine.Random.Range(0.1f, 0.8f);
 		// The second value is never below the first, so each upgrade roll splits in order. With
 		// 0.3 and 0.6, that is 30% attack, 30% health and 40% speed.
-		teamTemperamentRndVal_2 = UnityEngine.Random.Range(teamTemperamentRndVal_1, 0.9f);
+		teamTemperamentHealth = UnityEngine.Random.Range(teamTemperamentAttack, 0.9f);
 	}
 	
 	
@@ -176,10 +176,10 @@ public class TeamManager_CS : MonoBehaviour {
 		//UPGRADE
 		if (teamData.upgradesAvailable > 0){
 			float rndVal = UnityEngine.Random.value;
-			if (rndVal < teamTemperamentRndVal_1){
+			if (rndVal < teamTemperamentAttack){
 				teamData.AttackUpgrade();
 			}
-			else if (rndVal < teamTemperamentRndVal_2){
+			else if (rndVal < teamTemperamentHealth){
 				teamData.HealthUpgrade();
 			}
 			else{
@@ -191,40 +191,40 @@ public class TeamManager_CS : MonoBehaviour {
 	private void AttackAPlanet(){
 		if(teamData.planets.Count > 0 ){
 			float rndVal = UnityEngine.Random.value;
-			float rndVal2 =0.2f;
-			float rndVal3 =0.5f;
+			float nearestPlayerPlanetLimit =0.2f;
+			float nearestPlanetLimit =0.5f;
 
 			// Sets the cumulative thresholds. At difficulty 3 they give 40% nearest player planet,
 			// 40% nearest Team_0 planet and 20% random linked planet.
 			if( gameController.GetDifficulty() == 0){
-				rndVal2 =0.025f;
-				rndVal3 =0.3f;
+				nearestPlayerPlanetLimit =0.025f;
+				nearestPlanetLimit =0.3f;
 			}
 			else if( gameController.GetDifficulty() == 1){
-				rndVal2 =0.2f;
-				rndVal3 =0.5f;
+				nearestPlayerPlanetLimit =0.2f;
+				nearestPlanetLimit =0.5f;
 			}
 			else if( gameController.GetDifficulty() == 2){
-				rndVal2 =0.3f;
-				rndVal3 =0.7f;
+				nearestPlayerPlanetLimit =0.3f;
+				nearestPlanetLimit =0.7f;
 			}
 			else if( gameController.GetDifficulty() == 3){
-				rndVal2 =0.4f;
-				rndVal3 =0.8f;
+				nearestPlayerPlanetLimit =0.4f;
+				nearestPlanetLimit =0.8f;
 			}
 			else if( gameController.GetDifficulty() == 4){
-				rndVal2 =0.3f;
-				rndVal3 =0.7f;
+				nearestPlayerPlanetLimit =0.3f;
+				nearestPlanetLimit =0.7f;
 			}
 
-			if (rndVal < rndVal2){
+			if (rndVal < nearestPlayerPlanetLimit){
 				AttackNearestPlayerPlanet();
 				if( targetPlanet == null || targetPlanet.tag == teamData.team ){
 					AttackRandomPlanet();
 				}
 			}
 			else{
-				if (rndVal < rndVal3){
+				if (rndVal < nearestPlanetLimit){
 					AttackNearestPlanet();
 					if( targetPlanet == null || targetPlanet.tag == teamData.team ){
 						AttackRandomPlanet();
@@ -238,7 +238,7 @@ public class TeamManager_CS : MonoBehaviour {
 		else {
 			// With no planets, the team keeps its current target or picks any planet at random.
 			if(targetPlanet == null) {
-				AtteckNearestPlanetNotLinked();
+				AttackAnyPlanet();
 			}
 			else {
 				planetAttack = true;
@@ -322,7 +322,7 @@ public class TeamManager_CS : MonoBehaviour {
 		}
 	}
 
-	private void AtteckNearestPlanetNotLinked(){
+	private void AttackAnyPlanet(){
 		int planetTargetNumber = UnityEngine.Random.Range(0,gameController.planetsAll.Count);
 		targetPlanet = gameController.planetsAll[planetTargetNumber];
 		if (targetPlanet != null){
