@@ -303,8 +303,7 @@ public class GameController_CS : MonoBehaviour
 			float stepAngle = 2*Mathf.PI/planetsInRow;
 			// The random start angle in [0, π) rotates each ring, so rings don't line up with each
 			// other.
-			float k = Random.Range(0f, Mathf.PI );
-			float angle = k;
+			float angle = Random.Range(0f, Mathf.PI );
 			
 			for(int c = 0; c < planetsInRow; c ++ )
 			{
@@ -539,10 +538,9 @@ public class GameController_CS : MonoBehaviour
 	// ---------------------------------
 	public void SimpleTap( Vector2 tapPos )
 	{
-		string teamPlayer = playerTeam;
 		// Ships are tagged with their team name. The name check skips other objects that carry the
 		// same tag.
-		GameObject[] spaceShips = GameObject.FindGameObjectsWithTag( teamPlayer );
+		GameObject[] spaceShips = GameObject.FindGameObjectsWithTag( playerTeam );
 
 		for ( int s = 0; s< spaceShips.Length; s++)
 		{ 

@@ -249,23 +249,21 @@ public class GuiController_CS : MonoBehaviour {
 		InvokeRepeating("UpdateGui",0.1f,0.25f);
 		// An unknown stored difficulty falls back to Normal, and an unknown galaxy size falls back
 		// to Big. Each setter writes its value back to PlayerPrefs.
-		int difficultyRecent = PlayerPrefs.GetInt("difficulty");
-		difficulty = difficultyRecent;
-		if(difficultyRecent == 0){
+		difficulty = PlayerPrefs.GetInt("difficulty");
+		if(difficulty == 0){
 			SetDifficultyEasy();
-		}else if(difficultyRecent == 1){
+		}else if(difficulty == 1){
 			SetDifficultyNormal();
-		}else if(difficultyRecent == 2){
+		}else if(difficulty == 2){
 			SetDifficultyHard();
-		}else if(difficultyRecent == 3){
+		}else if(difficulty == 3){
 			SetDifficultyInsane();
-		}else if(difficultyRecent == 4){
+		}else if(difficulty == 4){
 			SetDifficultyBlind();
 		} else {
 			SetDifficultyNormal();
 		}
-		int galaxyDimRecent = PlayerPrefs.GetInt("galaxyDim");
-		galaxyDim = galaxyDimRecent;
+		galaxyDim = PlayerPrefs.GetInt("galaxyDim");
 		if(galaxyDim == 0){
 			SetGalaxySmall();
 		}else if(galaxyDim == 1){
@@ -446,22 +444,19 @@ public class GuiController_CS : MonoBehaviour {
 				}
 				// energyBarScale is 1 / max (set in SetTeamData), so this scales the team's energy
 				// into the slider's 0..1 range.
-				float value = energyBarScale * playerTeamData.GetEnergyBarValue();
-				energyBarSlider.value = value;
+				energyBarSlider.value = energyBarScale * playerTeamData.GetEnergyBarValue();
 				
 				// Elapsed match time is shown as mm:ss. For example, t = 125.7 gives minutes = 2
 				// and seconds = 5, so the label reads "02:05".
 				float t = Time.time - gameTimerValue;
 				int minutes = Mathf.FloorToInt(t / 60f);
 				int seconds = Mathf.FloorToInt(t - minutes * 60);
-				string niceTime = string.Format("{0:00}:{1:00}", minutes, seconds);
-				gameTimerLabel.text = niceTime;
+				gameTimerLabel.text = string.Format("{0:00}:{1:00}", minutes, seconds);
 				
 				if(timeMax > 0){
 					inGameTimeLabelTarget.text = timeMax.ToString() + ":00";
 				}
 				
-				t = Time.time - gameTimerValue;
 				// Runs once per UpdateGui tick (every 0.25 s), so the distance keeps adding up.
 				// For example, 40 ships at speed 500000 add 40 * 0.25 * 0.5 = 5 per tick, which is
 				// 20 per second.
@@ -661,8 +656,7 @@ public class GuiController_CS : MonoBehaviour {
 		}
 	}
 	public void ToGameMode(){
-		int fS = PlayerPrefs.GetInt("firstStart");
-		if(fS > 0){
+		if(PlayerPrefs.GetInt("firstStart") > 0){
 			StartInterst();
 			SetPanel(gameModePanel,true);
 		}else{
@@ -742,7 +736,7 @@ public class GuiController_CS : MonoBehaviour {
 			isPlaying = true;
 			isPause = false;
 			
-			LevelData_CS levelData = aLevel.GetComponent("LevelData_CS") as LevelData_CS;
+			LevelData_CS levelData = aLevel.GetComponent<LevelData_CS>();
 			planetNum = levelData.planets.Count;
 			gameController.StartLevel(aLevel, levelConfig.team, difficulty);
 			bgAnim.SetMove(false);
@@ -865,12 +859,9 @@ public class GuiController_CS : MonoBehaviour {
 		float t = Time.time - gameTimerValue;
         int minutes = Mathf.FloorToInt(t / 60f);
         int seconds = Mathf.FloorToInt(t - minutes * 60);
-        string niceTime = string.Format("{0:00}:{1:00}", minutes, seconds);
-		statTimeElapsed.text = niceTime;
-		int ShipsDestroyed = playerTeamData.TotShipsDestroyed();
-		statShipsDestroyed.text = ShipsDestroyed.ToString();
-		int PlanetsConquered = playerTeamData.TotPlanetsConquered();
-		statPlanetsConquered.text = PlanetsConquered.ToString();
+		statTimeElapsed.text = string.Format("{0:00}:{1:00}", minutes, seconds);
+		statShipsDestroyed.text = playerTeamData.TotShipsDestroyed().ToString();
+		statPlanetsConquered.text = playerTeamData.TotPlanetsConquered().ToString();
 		statLightyear.text = lightyearRouted.ToString("F1");
 		
 		isPause = true;
@@ -893,11 +884,11 @@ public class GuiController_CS : MonoBehaviour {
 			if(levelConfig != null){
 				int levelReached = PlayerPrefs.GetInt("levelReached");
 				if(levelReached <= levelConfig.levelNum){
-					int newLevel = levelConfig.levelNum + 1;
-					PlayerPrefs.SetInt("levelReached",newLevel);
+					PlayerPrefs.SetInt("levelReached",levelConfig.levelNum + 1);
 				}
 				//difficulty levels
-				int difficultyReachedLevel = PlayerPrefs.GetInt("difficultyReachedLevel_" + levelConfig.levelNum);				int difficultyWon = difficulty + 1;
+				int difficultyReachedLevel = PlayerPrefs.GetInt("difficultyReachedLevel_" + levelConfig.levelNum);
+				int difficultyWon = difficulty + 1;
 				if(difficultyReachedLevel < difficultyWon){
 					PlayerPrefs.SetInt("difficultyReachedLevel_" + levelConfig.levelNum,difficultyWon);
 				}
@@ -922,12 +913,9 @@ public class GuiController_CS : MonoBehaviour {
 		float t = Time.time - gameTimerValue;
         int minutes = Mathf.FloorToInt(t / 60f);
         int seconds = Mathf.FloorToInt(t - minutes * 60);
-        string niceTime = string.Format("{0:00}:{1:00}", minutes, seconds);
-		statTimeElapsed.text = niceTime;
-		int ShipsDestroyed = playerTeamData.TotShipsDestroyed();
-		statShipsDestroyed.text = ShipsDestroyed.ToString();
-		int PlanetsConquered = playerTeamData.TotPlanetsConquered();
-		statPlanetsConquered.text = PlanetsConquered.ToString();
+		statTimeElapsed.text = string.Format("{0:00}:{1:00}", minutes, seconds);
+		statShipsDestroyed.text = playerTeamData.TotShipsDestroyed().ToString();
+		statPlanetsConquered.text = playerTeamData.TotPlanetsConquered().ToString();
 		statLightyear.text = lightyearRouted.ToString("F1");
 		soundsManager.PlayPlanetConqueredSound();
 		

@@ -159,8 +159,7 @@ public class Planet_CS : MonoBehaviour {
 		lifeLabel.text = "" + (int)life;
 		
 		// The bar shows life as a fraction of lifeMax: 550 / 1100 gives 0.5.
-		float volumeVal = life/lifeMax;
-		energyBar.SetValue(volumeVal);
+		energyBar.SetValue(life/lifeMax);
 	}
 	
 	/// <summary>

@@ -345,10 +345,9 @@ public class SpaceShip_CS : MonoBehaviour
 		
 		var p1Direction = new Vector2 (transform.position.x, transform.position.y);
 		var distanceVector = p2Direction - p1Direction;
-		// Atan2 gives the heading in radians; 57.29578 converts to degrees, and subtracting 90
-		// makes rotation 0 point along +Y. A target straight to the right gives 0 - 90 = -90
-		// degrees.
-		var angleToRotate = Mathf.Atan2 (distanceVector.y, distanceVector.x) * 57.29578f - 90.0f;
+		// Atan2 gives the heading in radians; subtracting 90 degrees makes rotation 0 point
+		// along +Y. A target straight to the right gives 0 - 90 = -90 degrees.
+		var angleToRotate = Mathf.Atan2 (distanceVector.y, distanceVector.x) * Mathf.Rad2Deg - 90.0f;
 		spriteContainer.rotation = Quaternion.AngleAxis (angleToRotate, Vector3.forward);
 	}
 

@@ -56,7 +56,7 @@ public class SpaceShipsPooling_CS : MonoBehaviour {
             // If SetPlayerTeam was never called, playerTeam is null and every active ship is
             // destroyed.
             if (spaceShipsActive[i].teamData.team != playerTeam) { //do not kill player's spaceships
-                tmpSpaceShipsToDestroy.Add((SpaceShip_CS)spaceShipsActive[i]);
+                tmpSpaceShipsToDestroy.Add(spaceShipsActive[i]);
             }
         }
 

@@ -101,7 +101,7 @@ public class TeamData_CS : MonoBehaviour {
 
 		if(teamInfoLabel!=null)
 		{
-			teamInfoLabel.text = (string)(""+planets.Count);
+			teamInfoLabel.text = ""+planets.Count;
 
 			if(team == playerTeam){
 				teamInfoLabel.transform.parent.localScale = new UnityEngine.Vector3(0.7f,0.7f,1);
@@ -156,7 +156,7 @@ public class TeamData_CS : MonoBehaviour {
 		planets.Remove(aPlanet);
 		if(teamInfoLabel!=null)
 		{
-			teamInfoLabel.text = (string)(""+planets.Count);
+			teamInfoLabel.text = ""+planets.Count;
 			if(team == playerTeam){
 				teamInfoLabel.transform.parent.localScale = new UnityEngine.Vector3(0.7f,0.7f,1);
 				iTween.ScaleTo(teamInfoLabel.transform.parent.gameObject, iTween.Hash("x",1f,"y",1f,"time",0.35f,"easeType","easeInOutBack","loopType", "none","delay",0.0f));

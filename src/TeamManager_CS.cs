@@ -358,8 +358,7 @@ public class TeamManager_CS : MonoBehaviour {
 		meanX /= teamData.spaceShips.Count;
 		meanY /= teamData.spaceShips.Count;
 		
-		Vector2 returnPos = new Vector2(meanX, meanY);
-		return returnPos;
+		return new Vector2(meanX, meanY);
 	}
 	
 	private GameObject GetRandomPlanet()
