@@ -473,7 +473,7 @@ public class Planet_CS : MonoBehaviour {
 		SetLife();
 
 		if (!underAttack) {
-			underAttack = !underAttack;
+			underAttack = true;
 		}
 	}
 
